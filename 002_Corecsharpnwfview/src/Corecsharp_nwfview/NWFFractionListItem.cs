@@ -1,0 +1,158 @@
+namespace Corecsharp_nwfview
+{
+    using System;
+    using System.Runtime.InteropServices;
+    using System.Windows.Forms;
+
+    /// <summary>
+    /// Two-column table of names and fractions or percentages. The grid sits inside a
+    /// ContainerControl, whose padding is used as the error border.
+    /// </summary>
+    internal class NWFFractionListItem : NWFViewItem
+    {
+        public unsafe NWFFractionListItem(NWFView* view, ScreenTemplateItem* sti) : base(view, sti)
+        {
+            bool flag = false;
+            try
+            {
+                this.containerControl = new ContainerControl();
+                this.control = new DataGridView();
+                this.cellValueChanged = false;
+                flag = true;
+            }
+            finally
+            {
+                if (!flag)
+                {
+                    base.Dispose(true);
+                }
+            }
+        }
+
+        public override void addToContainer(ControlContainer container)
+        {
+            this.container = container;
+            // The wrapper is what gets placed and measured in the container, not the grid itself.
+            container.addControl(this.containerControl);
+            GC.KeepAlive(this);
+        }
+
+        public override void removeFromContainer()
+        {
+            this.container.removeControl(this.containerControl);
+            this.container = null;
+        }
+
+        public override unsafe void getRect(tagRECT* box)
+        {
+            this.container.getControlRect(this.containerControl, box);
+            GC.KeepAlive(this);
+        }
+
+        public override unsafe void move(tagRECT* box)
+        {
+            this.container.moveControl(this.containerControl, box);
+            GC.KeepAlive(this);
+        }
+
+        public override int measureHeight(int desiredLines)
+        {
+            Padding padding = this.containerControl.Padding;
+            // Height is the wrapper's vertical padding plus the grid height. With no padding, as
+            // after clearErrorState, it equals the grid height.
+            int vertical = padding.Vertical + this.control.Height;
+            GC.KeepAlive(this);
+            return vertical;
+        }
+
+        public override int measureWidth()
+        {
+            int width = this.control.Width;
+            GC.KeepAlive(this);
+            return width;
+        }
+
+        public override void setErrorState()
+        {
+        }
+
+        public override void clearErrorState()
+        {
+            this.containerControl.Padding = Padding.Empty;
+            GC.KeepAlive(this);
+        }
+
+        public override unsafe int appendFractionListLine(std.cp* name, std.cp* value, int reference)
+        {
+            // Each appended line sets the second column's name again, so the last line's reference
+            // decides between percentage and fraction for the whole table.
+            if (1 == reference)
+            {
+                this.usePercentage = true;
+                // This needs at least two columns to exist already, otherwise the indexer throws.
+                this.control.Columns[1].Name = "Percentage (%)";
+            }
+            else
+            {
+                this.usePercentage = false;
+                this.control.Columns[1].Name = "Fraction";
+            }
+            object[] values = new object[2];
+            values[0] = StringConverter.convert(name);
+            values[1] = StringConverter.convert(value);
+            int num = this.control.Rows.Add(values);
+            // Every row is fixed at 40 pixels high. The returned value is the row index from
+            // Rows.Add.
+            this.control.Rows[num].Height = 40;
+            GC.KeepAlive(this);
+            return num;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public override unsafe bool setFractionListLine(int whichLine, std.cp* fraction)
+        {
+            // Returns false for an index that is out of range, instead of throwing.
+            if (whichLine >= 0 && whichLine < this.control.Rows.Count)
+            {
+                this.control.Rows[whichLine].Cells[1].Value = StringConverter.convert(fraction);
+                GC.KeepAlive(this);
+                return true;
+            }
+            GC.KeepAlive(this);
+            return false;
+        }
+
+        public override void clearLines(int startLine, int endLine)
+        {
+        }
+
+        public override int countLines()
+        {
+            // RowCount may include the grid's new-row placeholder when adding rows is allowed.
+            int rowCount = this.control.RowCount;
+            GC.KeepAlive(this);
+            return rowCount;
+        }
+
+        public override void clear()
+        {
+            this.control.Rows.Clear();
+            GC.KeepAlive(this);
+        }
+
+        public void textChanged(object sender, DataGridViewCellEventArgs e)
+        {
+            this.cellValueChanged = true;
+        }
+
+        public override System.Windows.Forms.Control getControl()
+        {
+            return this.control;
+        }
+
+        private ContainerControl containerControl;
+        private DataGridView control;
+        private bool usePercentage;
+        private bool cellValueChanged;
+    }
+}

@@ -1,0 +1,4 @@
+/// <summary>
+/// Handler for menu click events carrying MenuClickEventArgs.
+/// </summary>
+internal delegate void MenuClickEventHandler(object sender, MenuClickEventArgs e);

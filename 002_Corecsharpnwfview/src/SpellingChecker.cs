@@ -1,0 +1,14 @@
+using System.Drawing;
+
+internal class SpellingChecker
+{
+	private int checkOptions;
+	private int underlineColor;
+
+	internal SpellingChecker() {
+		// Bit flags for check options.
+		checkOptions = 9;
+		// Stored as a Win32 COLORREF.
+		underlineColor = ColorTranslator.ToWin32(Color.Red);
+	}
+}

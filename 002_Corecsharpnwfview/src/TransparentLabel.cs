@@ -1,0 +1,45 @@
+using System.Windows.Forms;
+
+internal class TransparentLabel : NoPaddingLabel
+{
+    public TransparentLabel()
+    {
+        bool flag = false;
+        try
+        {
+            // Lets a transparent BackColor be set; together with the extended style below, the
+            // parent shows through.
+            SetStyle(ControlStyles.SupportsTransparentBackColor, value: true);
+            SetStyle(ControlStyles.ResizeRedraw, value: true);
+            // Double buffering stays off, because a buffered paint would cover the parent content
+            // that should show through.
+            SetStyle(ControlStyles.OptimizedDoubleBuffer, value: false);
+            flag = true;
+        }
+        finally
+        {
+            if (!flag)
+            {
+                Dispose(disposing: true);
+            }
+        }
+    }
+
+    protected override CreateParams CreateParams
+    {
+        get
+        {
+            CreateParams createParams = base.CreateParams;
+            // 32 is WS_EX_TRANSPARENT, so siblings underneath are painted before this control.
+            createParams.ExStyle |= 32;
+            return createParams;
+        }
+    }
+
+    /// <summary>
+    /// Left empty so no background is painted over what lies underneath.
+    /// </summary>
+    protected override void OnPaintBackground(PaintEventArgs paintEventArgs)
+    {
+    }
+}
