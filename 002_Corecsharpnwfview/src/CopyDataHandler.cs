@@ -55,3 +55,25 @@ internal unsafe partial class CopyDataHandler
 		NativeHelpers.FlashWindow((HWND__*)form.Handle.ToPointer(), 0);
 	}
 }
+
+internal unsafe partial class CopyDataHandler
+{
+	private static string getText(tagCOPYDATASTRUCT* data) {
+		return System.Text.Encoding.UTF8.GetString((byte*)data->lpData, (int)data->cbData).TrimEnd('\0');
+	}
+
+	internal void handleDocumentRequest(tagCOPYDATASTRUCT* data) {
+		view.documentRequest(getText(data));
+	}
+
+	internal void handleCommandRequest(tagCOPYDATASTRUCT* data) {
+		view.commandRequest(getText(data));
+	}
+
+	// brings the form in front forward and flashes it
+	internal void handleActivationRequest(tagCOPYDATASTRUCT* data) {
+		Form front = findFrontForm(view.getForm());
+		front.Activate();
+		flashForm(front);
+	}
+}

@@ -4,10 +4,18 @@ internal class ImageFetcher
 {
 	private static Color cachedBackgroundColor;
 
-	public unsafe Image getImageFromPngFile(std.NativeString* pathToPng)
+	public unsafe Image getImageFromPngFile(std.cp* pathToPng)
 	{
 		Image result = Image.FromFile(StringConverter.convert(pathToPng));
 		return result;
+	}
+
+	/// <summary>
+	/// PNG resources are embedded in the program by number, as png.NUMBER.
+	/// </summary>
+	public Image getImageFromPngResource(int resourceID)
+	{
+		return Image.FromStream(typeof(ImageFetcher).Assembly.GetManifestResourceStream("png." + resourceID));
 	}
 
 	/// <summary>
@@ -18,13 +26,13 @@ internal class ImageFetcher
 	{
 		if (cachedBackgroundColor.IsEmpty)
 		{
-			if (*(byte*)NativeModule.useSystemWindowColor != 0)
+			if (*(byte*)Module1.useSystemWindowColor != 0)
 			{
 				cachedBackgroundColor = SystemColors.Window;
 			}
 			else
 			{
-				cachedBackgroundColor = Color.FromArgb(*(int*)((byte*)NativeModule.getColorResource() + 8));
+				cachedBackgroundColor = Color.FromArgb(*(int*)((byte*)Module1.getColorResource() + 8));
 			}
 		}
 		return cachedBackgroundColor;

@@ -1,3 +1,5 @@
+using Corecsharp_nwfview;
+
 /// <summary>
 /// Handler for menu click events carrying MenuClickEventArgs.
 /// </summary>

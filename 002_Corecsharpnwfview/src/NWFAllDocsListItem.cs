@@ -4,7 +4,7 @@ using System.Windows.Forms;
 /// <summary>
 /// List item that adds category offset and category font settings on top of NWFAddListItem.
 /// </summary>
-internal class NWFAllDocsListItem : NWFAddListItem
+internal partial class NWFAllDocsListItem : NWFAddListItem
 {
     private int categoryOffset;
 
@@ -15,4 +15,12 @@ internal class NWFAllDocsListItem : NWFAddListItem
     private string categoryFontFace;
 
     private int categoryFontColor;
+}
+
+internal partial class NWFAllDocsListItem
+{
+    public unsafe NWFAllDocsListItem(NWFView* view, ScreenTemplateItem* sti)
+        : base(view, sti)
+    {
+    }
 }

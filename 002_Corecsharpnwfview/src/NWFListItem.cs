@@ -3,7 +3,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using CoreCsharpControls;
 
-class NWFSelectListItem : NWFViewItem
+partial class NWFSelectListItem : NWFViewItem
 {
   protected SelListBox control;
 
@@ -730,7 +730,7 @@ class NWFListItem : NWFAddListItem
 
     // The color bytes at offset 276 are read in reverse order (byte 2 as red, byte 0 as blue) to
     // form an RGB color.
-    byte* errorColor = (byte*)Module1.getUiColors() + 276;
+    byte* errorColor = (byte*)Module1.getSettings() + 276;
     this.containerControl.BackColor = Color.FromArgb(errorColor[2], errorColor[1], errorColor[0]);
     GC.KeepAlive(this);
   }
@@ -746,5 +746,23 @@ class NWFListItem : NWFAddListItem
   public override Control getControl()
   {
     return control;
+  }
+}
+
+partial class NWFSelectListItem
+{
+  unsafe public NWFSelectListItem(NWFView* view, ScreenTemplateItem* sti) :
+    base(view, sti)
+  {
+    control = new SelListBox();
+  }
+}
+
+partial class NWFAddListItem
+{
+  unsafe public NWFAddListItem(NWFView* view, ScreenTemplateItem* sti) :
+    base(view, sti)
+  {
+    control = new SelListBox();
   }
 }

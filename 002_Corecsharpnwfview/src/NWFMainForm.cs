@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
+using Corecsharp_nwfview;
 
 internal unsafe partial class NWFMainForm : Form, ControlContainer
 {
@@ -25,7 +26,7 @@ internal unsafe partial class NWFMainForm : Form, ControlContainer
 		if (suspendDrawCounter == 0)
 		{
 			int wParam = topPanel.Handle.ToInt32();
-			NativeModule.SendMessageW(wParam, 11u, 0u, 0);
+			NativeHelpers.SendMessageW((HWND__*)wParam, 11u, 0u, 0);
 		}
 		suspendDrawCounter++;
 	}
@@ -37,7 +38,7 @@ internal unsafe partial class NWFMainForm : Form, ControlContainer
 		if (num == 0)
 		{
 			int wParam = topPanel.Handle.ToInt32();
-			NativeModule.SendMessageW(wParam, 11u, 1u, 0);
+			NativeHelpers.SendMessageW((HWND__*)wParam, 11u, 1u, 0);
 			// The refresh repaints everything that changed while drawing was suspended.
 			Refresh();
 		}
@@ -71,7 +72,7 @@ internal unsafe partial class NWFMainForm : Form, ControlContainer
 		// Moving the control to index 0 puts it at the front of the z-order before arrangeControls
 		// runs.
 		Controls.SetChildIndex(control, 0);
-		NativeModule.arrangeControls(Controls);
+		NativeHelpers.sendGroupBoxesToBack(Controls);
 		GC.KeepAlive(this);
 	}
 
@@ -213,5 +214,47 @@ internal unsafe partial class NWFMainForm : Form, ControlContainer
 	private void registerEventHandlers()
 	{
 		Closing += closing;
+	}
+}
+
+internal unsafe partial class NWFMainForm
+{
+	public NWFMainForm(NWFView* view)
+	{
+		this.view = view;
+		toolTip = new ToolTip();
+		addWindowMenu();
+		if (menu != null)
+		{
+			menu.setMenuStrip(menu.getMenuStrip());
+			MainMenuStrip = menu.getMenuStrip();
+		}
+		addTopPanel();
+		addNoFocusControl();
+		registerEventHandlers();
+		setMinimumSize();
+	}
+
+	protected virtual void setMinimumSize()
+	{
+		MinimumSize = new Size(Module1.ConvertMeasurementForHighDpi(320), Module1.ConvertMeasurementForHighDpi(240));
+	}
+
+	protected virtual void closing(object sender, System.ComponentModel.CancelEventArgs e)
+	{
+		Module1.getView(view).closeRequested();
+	}
+
+	/// <summary>
+	/// Keeps the top panel below the menu strip, filling the rest of the client area.
+	/// </summary>
+	protected override void OnResize(EventArgs e)
+	{
+		base.OnResize(e);
+		if (topPanel != null)
+		{
+			int menuHeight = getWindowMenuHeight();
+			topPanel.Bounds = new Rectangle(0, menuHeight, ClientSize.Width, ClientSize.Height - menuHeight);
+		}
 	}
 }

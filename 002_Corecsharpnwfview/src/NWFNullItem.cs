@@ -40,12 +40,20 @@ internal unsafe partial class NWFNullItem : NWFViewItem
 	{
 	}
 
-	public override void setText(std.NativeString* text)
+	public override void setText(std.cp* text)
 	{
 	}
 
 	public override Control getControl()
 	{
 		return new Control();
+	}
+}
+
+internal unsafe partial class NWFNullItem
+{
+	public NWFNullItem(NWFView* view)
+		: base(view, null)
+	{
 	}
 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
+using Corecsharp_nwfview;
 
 /////////////////////////////////
 // constructor / destructor
@@ -276,7 +277,7 @@ internal unsafe partial class NWFView : View
 			menu.enableMenuItem(subMenuItem, enabled);
 	}
 
-	internal void changeMenuItemText(int subMenuItem, string text) {
+	internal void changeMenuItemText(int subMenuItem, std.cp* text) {
 		NWFMenu menu = pForm.getMenu();
 		if (menu != null)
 			menu.changeMenuItemText(subMenuItem, text);

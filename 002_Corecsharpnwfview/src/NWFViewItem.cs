@@ -35,17 +35,17 @@ internal unsafe partial class NWFViewItem : IDisposable
 		{
 			// The item name and the URL link are read as native strings at fixed byte offsets in
 			// the template item.
-			itemName = StringConverter.convert((std.NativeString*)((byte*)sti + 20));
+			itemName = StringConverter.convert((std.cp*)((byte*)sti + 20));
 			GC.KeepAlive(this);
 			box.left = sti->left;
 			box.right = sti->right;
 			box.top = sti->top;
 			box.bottom = sti->bottom;
-			urlLink = StringConverter.convert((std.NativeString*)((byte*)sti + 144));
+			urlLink = StringConverter.convert((std.cp*)((byte*)sti + 144));
 		}
 		// The font builder is allocated natively and must be freed with a matching delete of the
 		// same size in releaseResources.
-		FontBuilder* ptr = (FontBuilder*)NativeModule.@new(1u);
+		FontBuilder* ptr = (FontBuilder*)Module1.@new(1u);
 		fontBuilder = ptr;
 		imageFetcher = new ImageFetcher();
 		itemChangesMade = false;
@@ -53,7 +53,7 @@ internal unsafe partial class NWFViewItem : IDisposable
 
 	private void releaseResources()
 	{
-		NativeModule.delete(fontBuilder, 1u);
+		Module1.delete(fontBuilder, 1u);
 		if (imageFetcher is IDisposable disposable)
 		{
 			disposable.Dispose();
@@ -90,14 +90,14 @@ internal unsafe partial class NWFViewItem : IDisposable
 		// option is set, the item name is shown as the tooltip.
 		if (*(int*)((byte*)ptr + 188) != 0)
 		{
-			NWFMainForm mainForm = NativeModule.getMainForm(view);
-			string tooltipText = StringConverter.convert((std.NativeString*)((byte*)ptr + 172));
+			NWFMainForm mainForm = Module1.getView(view).getForm();
+			string tooltipText = StringConverter.convert((std.cp*)((byte*)ptr + 172));
 			mainForm.setTooltipText(control, tooltipText);
 		}
-		else if (*(byte*)NativeModule.showItemNameAsTooltip != 0)
+		else if (*(byte*)Module1.showItemNameAsTooltip != 0)
 		{
-			NWFMainForm mainForm = NativeModule.getMainForm(view);
-			string itemNameText = StringConverter.convert((std.NativeString*)((byte*)ptr + 20));
+			NWFMainForm mainForm = Module1.getView(view).getForm();
+			string itemNameText = StringConverter.convert((std.cp*)((byte*)ptr + 20));
 			mainForm.setTooltipText(control, itemNameText);
 		}
 		control.Enter += handleEnter;
@@ -123,7 +123,7 @@ internal unsafe partial class NWFViewItem : IDisposable
 	{
 		if (getControl() != null)
 		{
-			NWFMainForm mainForm = NativeModule.getMainForm(view);
+			NWFMainForm mainForm = Module1.getView(view).getForm();
 			Control control = getControl();
 			mainForm.setTooltipText(control, null);
 			Control control2 = getControl();
@@ -229,7 +229,7 @@ internal unsafe partial class NWFViewItem : IDisposable
 		}
 	}
 
-	public void setItemName(std.NativeString* name)
+	public void setItemName(std.cp* name)
 	{
 		itemName = StringConverter.convert(name);
 		GC.KeepAlive(this);
@@ -330,7 +330,7 @@ internal unsafe partial class NWFViewItem : IDisposable
 		getRect(dimensions);
 	}
 
-	public virtual void setText(std.NativeString* text)
+	public virtual void setText(std.cp* text)
 	{
 	}
 
@@ -375,7 +375,7 @@ internal unsafe partial class NWFViewItem : IDisposable
 	{
 	}
 
-	public virtual void setPML(std.NativeString* pml, bool isPrintPreview)
+	public virtual void setPML(std.cp* pml, bool isPrintPreview)
 	{
 	}
 
@@ -387,7 +387,7 @@ internal unsafe partial class NWFViewItem : IDisposable
 	{
 	}
 
-	public virtual void setTabContent(std.NativeString* newContent)
+	public virtual void setTabContent(std.cp* newContent)
 	{
 	}
 
@@ -395,7 +395,7 @@ internal unsafe partial class NWFViewItem : IDisposable
 	{
 	}
 
-	public virtual void scrollToNamedLink(std.NativeString* linkName)
+	public virtual void scrollToNamedLink(std.cp* linkName)
 	{
 	}
 
@@ -408,7 +408,7 @@ internal unsafe partial class NWFViewItem : IDisposable
 	{
 	}
 
-	public virtual void setScreenField(std.NativeString* field)
+	public virtual void setScreenField(std.cp* field)
 	{
 	}
 
@@ -426,7 +426,7 @@ internal unsafe partial class NWFViewItem : IDisposable
 		return 0;
 	}
 
-	public virtual void setLine(int whichLine, std.NativeString* text)
+	public virtual void setLine(int whichLine, std.cp* text)
 	{
 	}
 
@@ -439,17 +439,17 @@ internal unsafe partial class NWFViewItem : IDisposable
 		return false;
 	}
 
-	public virtual int appendLine(std.NativeString* theLine)
+	public virtual int appendLine(std.cp* theLine)
 	{
 		return 0;
 	}
 
-	public virtual int appendColumnarLine(std.NativeString* lineItems, int cntItems, int reference)
+	public virtual int appendColumnarLine(std.cp* lineItems, int cntItems, int reference)
 	{
 		return 0;
 	}
 
-	public virtual int appendDocChoicesLine(std.NativeString* theLine, int itemType, int iconIndex)
+	public virtual int appendDocChoicesLine(std.cp* theLine, int itemType, int iconIndex)
 	{
 		return 0;
 	}
@@ -459,21 +459,21 @@ internal unsafe partial class NWFViewItem : IDisposable
 		return false;
 	}
 
-	public virtual void setDeleteButtonToolTip(std.NativeString* toolTip)
+	public virtual void setDeleteButtonToolTip(std.cp* toolTip)
 	{
 	}
 
-	public virtual int appendFractionListLine(std.NativeString* name, std.NativeString* value, int reference)
+	public virtual int appendFractionListLine(std.cp* name, std.cp* value, int reference)
 	{
 		return 0;
 	}
 
-	public virtual bool getFractionListLine(int whichLine, std.NativeString* rValue, std.NativeString* rName, bool* rUsePercentage)
+	public virtual bool getFractionListLine(int whichLine, std.cp* rValue, std.cp* rName, bool* rUsePercentage)
 	{
 		return false;
 	}
 
-	public virtual bool setFractionListLine(int whichLine, std.NativeString* fraction)
+	public virtual bool setFractionListLine(int whichLine, std.cp* fraction)
 	{
 		return false;
 	}
@@ -546,9 +546,9 @@ internal unsafe partial class NWFViewItem : IDisposable
 	/// The base version shows nothing but still releases the menu list, so callers may always hand
 	/// ownership over.
 	/// </summary>
-	public virtual void showPopupMenu(std.NativeString* eventPrefix, std.NativeMenuItemList* menuItems)
+	public virtual void showPopupMenu(std.cp* eventPrefix, std.NativeMenuItemList* menuItems)
 	{
-		NativeModule.releaseMenuItems(menuItems);
+		Module1.releaseMenuItems(menuItems);
 		GC.KeepAlive(this);
 	}
 
@@ -564,14 +564,19 @@ internal unsafe partial class NWFViewItem : IDisposable
 
 	public void handleEnter(object sender, EventArgs e)
 	{
-		NativeModule.setActiveItem(view, this);
+		Module1.getView(view).setItemInFocus(this);
+	}
+
+	public void handleDoubleClick(object sender, EventArgs e)
+	{
+		Module1.getView(view).doubleClicked(getItemID());
 	}
 
 	public void checkDefaultButtonHit(object sender, KeyPressEventArgs e)
 	{
 		if (e.KeyChar == '\r')
 		{
-			NativeModule.triggerDefaultButton(view);
+			Module1.triggerDefaultButton(view);
 		}
 		GC.KeepAlive(this);
 	}

@@ -1,11 +1,11 @@
 using System.Drawing;
 
-internal class SpellingChecker
+internal struct SpellingChecker
 {
 	private int checkOptions;
 	private int underlineColor;
 
-	internal SpellingChecker() {
+	public SpellingChecker() {
 		// Bit flags for check options.
 		checkOptions = 9;
 		// Stored as a Win32 COLORREF.

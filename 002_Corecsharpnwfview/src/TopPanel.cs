@@ -40,7 +40,7 @@ internal partial class TopPanel : Panel, ControlContainer
         Controls.Add(control);
         Controls.SetChildIndex(control, 0);
         // Runs after every add, so it sees the collection with the new control in front.
-        Module1.bod(Controls);
+        NativeHelpers.sendChildGroupBoxesToBack(Controls);
         GC.KeepAlive(this);
     }
 
@@ -53,5 +53,21 @@ internal partial class TopPanel : Panel, ControlContainer
     public virtual Control.ControlCollection getControlCollection()
     {
         return Controls;
+    }
+}
+
+internal partial class TopPanel
+{
+    public virtual unsafe void moveControl(Control control, tagRECT* box)
+    {
+        control.SetBounds(box->left, box->top, box->right - box->left, box->bottom - box->top);
+    }
+
+    public virtual unsafe void getControlRect(Control control, tagRECT* box)
+    {
+        box->left = control.Left;
+        box->top = control.Top;
+        box->right = control.Right;
+        box->bottom = control.Bottom;
     }
 }

@@ -1,18 +1,11 @@
 using System;
-using cs;
-using cs.std;
-using cs.core;
-using cs.core.services;
-using cs.gui;
-using cs.core.services.settings;
-using cs.core.runtime.interop;
 
 using System.Windows.Forms;
 using System.Drawing;
 using System.Runtime.ExceptionServices;
 using System.Runtime.InteropServices;
 
-using static cs.core_services.Module1;
+using static Module1;
 
 /// <summary>
 /// Text field hosted inside a container control, whose padding and back color draw the error
@@ -43,11 +36,11 @@ internal unsafe class NWFEditItem : NWFViewItem
 			control = new CoreCsharpControls.FlatTextBox ();
 			// The spelling checker lives in native memory: 8 bytes are allocated here and freed
 			// with the same size in Dispose.
-			SpellingChecker* newChecker = (SpellingChecker*) cs.core_services.Module1.@new (8u);
+			SpellingChecker* newChecker = (SpellingChecker*) Module1.@new (8u);
 			bool constructed = false;
 			try {
 				if (newChecker != null) {
-					spellingChecker = cs.core_services.Module1.constructor (newChecker);
+					spellingChecker = Module1.constructor (newChecker);
 				} else {
 					spellingChecker = null;
 				}
@@ -56,7 +49,7 @@ internal unsafe class NWFEditItem : NWFViewItem
 				// Frees the raw allocation if the constructor call throws, so the block does not
 				// leak.
 				if (!constructed) {
-					cs.core_services.Module1.delete (newChecker, 8u);
+					Module1.delete (newChecker, 8u);
 				}
 			}
 			showingVerticalScrollbar = false;
@@ -71,7 +64,7 @@ internal unsafe class NWFEditItem : NWFViewItem
 
 	private void releaseSpellingChecker ()
 	{
-		cs.core_services.Module1.delete (spellingChecker, 8u);
+		Module1.delete (spellingChecker, 8u);
 		GC.KeepAlive (this);
 	}
 
@@ -169,7 +162,7 @@ internal unsafe class NWFEditItem : NWFViewItem
 
 	public override void spellcheckInteractively ()
 	{
-		cs.core_services.Module1.checkSpellingInteractively (spellingChecker, control);
+		Module1.checkSpellingInteractively (spellingChecker, control);
 		GC.KeepAlive (this);
 	}
 
@@ -237,7 +230,7 @@ internal unsafe class NWFEditItem : NWFViewItem
 			// rather than inserting a newline.
 			if (!control.Multiline || (screenTemplateItem->flags & ScreenTemplateItem.Flags.HINT) != 0) {
 				e.Handled = true;
-				cs.core_services.Module1.fireChange (view);
+				Module1.fireChange (view);
 				GC.KeepAlive (this);
 				return;
 			}
@@ -360,6 +353,11 @@ internal unsafe class NWFEditItem : NWFViewItem
 			control.Enter += new EventHandler (handleEnter);
 		}
 		GC.KeepAlive (this);
+	}
+
+	private bool autoCompleteNames ()
+	{
+		return false;
 	}
 
 	[HandleProcessCorruptedStateExceptions]

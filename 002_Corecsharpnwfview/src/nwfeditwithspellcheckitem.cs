@@ -1,16 +1,11 @@
 using System;
-using cs;
-using cs.std;
-using cs.core;
-using cs.core.services;
-using cs.core.runtime.interop;
 
 using System.Windows.Forms;
 using System.Drawing;
 using System.Runtime.ExceptionServices;
 using System.Runtime.InteropServices;
 
-using static cs.core_services.Module1;
+using static Module1;
 
 /// <summary>
 /// Text field with spell checking as the user types and a right-click menu, hosted in a container
@@ -39,18 +34,18 @@ internal unsafe class NWFEditWithSpellcheckItem : NWFViewItem
 		try {
 			control = new CoreCsharpControls.FlatTextBox ();
 			// As in the plain edit item, an 8-byte native checker that Dispose frees.
-			SpellingChecker* newChecker = (SpellingChecker*) cs.core_services.Module1.@new (8u);
+			SpellingChecker* newChecker = (SpellingChecker*) Module1.@new (8u);
 			bool constructed = false;
 			try {
 				if (newChecker != null) {
-					spellingChecker = cs.core_services.Module1.constructor (newChecker);
+					spellingChecker = Module1.constructor (newChecker);
 				} else {
 					spellingChecker = null;
 				}
 				constructed = true;
 			} finally {
 				if (!constructed) {
-					cs.core_services.Module1.delete (newChecker, 8u);
+					Module1.delete (newChecker, 8u);
 				}
 			}
 			containerControl = new ContainerControl ();
@@ -64,7 +59,7 @@ internal unsafe class NWFEditWithSpellcheckItem : NWFViewItem
 
 	private void releaseSpellingChecker ()
 	{
-		cs.core_services.Module1.delete (spellingChecker, 8u);
+		Module1.delete (spellingChecker, 8u);
 		GC.KeepAlive (this);
 	}
 
@@ -154,13 +149,13 @@ internal unsafe class NWFEditWithSpellcheckItem : NWFViewItem
 
 	public override void spellcheck ()
 	{
-		cs.core_services.Module1.checkSpelling (spellingChecker, control);
+		Module1.checkSpelling (spellingChecker, control);
 		GC.KeepAlive (this);
 	}
 
 	public override void spellcheckInteractively ()
 	{
-		cs.core_services.Module1.checkSpellingInteractively (spellingChecker, control);
+		Module1.checkSpellingInteractively (spellingChecker, control);
 		GC.KeepAlive (this);
 	}
 
@@ -198,7 +193,7 @@ internal unsafe class NWFEditWithSpellcheckItem : NWFViewItem
 			// Return in single-line or hint fields fires a change instead of adding a line.
 			if (!control.Multiline || (screenTemplateItem->flags & ScreenTemplateItem.Flags.HINT) != 0) {
 				e.Handled = true;
-				cs.core_services.Module1.fireChange (view);
+				Module1.fireChange (view);
 				GC.KeepAlive (this);
 				return;
 			}
@@ -208,7 +203,7 @@ internal unsafe class NWFEditWithSpellcheckItem : NWFViewItem
 	public void textChanged (object sender, EventArgs e)
 	{
 		// Text edits, selection changes and focus entry all re-run check-as-you-type.
-		cs.core_services.Module1.checkAsYouType (spellingChecker, control);
+		Module1.checkAsYouType (spellingChecker, control);
 		GC.KeepAlive (this);
 	}
 
@@ -216,20 +211,20 @@ internal unsafe class NWFEditWithSpellcheckItem : NWFViewItem
 	{
 		if (e.Button == MouseButtons.Right) {
 			// Only the right button passes the click position to the checker.
-			cs.core_services.Module1.rightClicked (spellingChecker, control, e.X, e.Y);
+			Module1.rightClicked (spellingChecker, control, e.X, e.Y);
 		}
 		GC.KeepAlive (this);
 	}
 
 	public void selectionChanged (object sender, EventArgs e)
 	{
-		cs.core_services.Module1.checkAsYouType (spellingChecker, control);
+		Module1.checkAsYouType (spellingChecker, control);
 		GC.KeepAlive (this);
 	}
 
 	public void enter (object sender, EventArgs e)
 	{
-		cs.core_services.Module1.checkAsYouType (spellingChecker, control);
+		Module1.checkAsYouType (spellingChecker, control);
 		GC.KeepAlive (this);
 	}
 

@@ -1,9 +1,4 @@
 using System;
-using cs;
-using cs.std;
-using cs.core;
-using cs.core.services;
-using cs.core.runtime.interop;
 
 using System.Windows.Forms;
 

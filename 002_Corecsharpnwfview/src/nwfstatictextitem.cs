@@ -1,9 +1,4 @@
 using System;
-using cs;
-using cs.std;
-using cs.core;
-using cs.core.services;
-using cs.core.runtime.interop;
 
 using System.Windows.Forms;
 using System.Drawing;
@@ -112,4 +107,9 @@ internal unsafe class NWFStaticTextItem : NWFViewItem
 		return control;
 	}
 	
+	// Bit 0x10 of the template flags asks for a label that lets what lies underneath show through.
+	private static bool needsTransparentBackground (ScreenTemplateItem* sti)
+	{
+		return (sti->flags & 0x10) != 0;
+	}
 }

@@ -187,3 +187,28 @@ namespace Corecsharp_nwfview
         private unsafe NWFView* view;
     }
 }
+
+namespace Corecsharp_nwfview
+{
+    using System;
+
+    internal partial class NWFMenu
+    {
+        /// <summary>
+        /// Hands the chosen item's id to the engine.
+        /// </summary>
+        public unsafe void menuClick(object sender, EventArgs e)
+        {
+            ToolStripMenuItemWithId item = sender as ToolStripMenuItemWithId;
+            if (item != null)
+            {
+                Module1.getView(this.view).menuChosen(item.getId());
+            }
+        }
+
+        public void menuActivate(object sender, EventArgs e)
+        {
+            this.updateEditMenu();
+        }
+    }
+}
