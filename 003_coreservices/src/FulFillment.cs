@@ -54,12 +54,16 @@ namespace core_services
         /// </summary>
         static HttpClient sharedClient = new HttpClient()
         {
-            BaseAddress = new Uri(fulfillment_prod),
+            BaseAddress = new Uri(Environment.GetEnvironmentVariable("FULFILLMENT_URL") ?? fulfillment_prod),
             Timeout = TimeSpan.FromSeconds(10)
         };
 
         public static void Log(string logMessage)
         {            
+            lock (_syncObject)
+            {
+                System.IO.File.AppendAllText(logFilePath, logMessage + Environment.NewLine);
+            }
         }
         
         public static async Task SendEvent(EventRequest evreq)
