@@ -84,6 +84,7 @@ namespace CoreCsharpControls
         {
             this.DoubleBuffered = true;
             this.Selectable = true;
+            this.SelectionMode = SelectionMode.One;
             m_controlGraphics = listBoxGraphics;
             items = new SelListObjectCollection(this);
             rows = new List<SelListRow>();
