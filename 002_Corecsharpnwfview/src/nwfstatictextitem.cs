@@ -69,6 +69,12 @@ internal unsafe class NWFStaticTextItem : NWFViewItem
 		GC.KeepAlive (this);
 	}
 
+	public override void move (tagRECT *box)
+	{
+		container.moveControl (control, box);
+		GC.KeepAlive (this);
+	}
+
 	public override int measureWidth ()
 	{
 		Graphics graphics = control.CreateGraphics ();
