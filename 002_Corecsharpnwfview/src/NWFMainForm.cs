@@ -233,6 +233,23 @@ internal unsafe partial class NWFMainForm
 		addNoFocusControl();
 		registerEventHandlers();
 		setMinimumSize();
+		copyDataHandler = new CopyDataHandler(Module1.getView(view));
+	}
+
+	private CopyDataHandler copyDataHandler;
+
+	/// <summary>
+	/// WM_COPYDATA (0x4A) from another instance goes to the copy-data handler, whose result is the
+	/// message's result.
+	/// </summary>
+	protected override void WndProc(ref Message m)
+	{
+		if (m.Msg == 0x4A)
+		{
+			m.Result = (IntPtr)copyDataHandler.handleCopyData(ref m);
+			return;
+		}
+		base.WndProc(ref m);
 	}
 
 	protected virtual void setMinimumSize()
@@ -243,6 +260,19 @@ internal unsafe partial class NWFMainForm
 	protected virtual void closing(object sender, System.ComponentModel.CancelEventArgs e)
 	{
 		Module1.getView(view).closeRequested();
+	}
+
+	/// <summary>
+	/// Every radio button keeps its tab stop, so Tab from one leaves its group through the helper.
+	/// </summary>
+	protected override bool ProcessTabKey(bool forward)
+	{
+		RadioButtonTabFocusHelper helper = new RadioButtonTabFocusHelper();
+		Control next = helper.isRadioButton(ActiveControl) ? helper.getNextControlInTabOrderNotInGroup(this, ActiveControl, forward) : null;
+		if (next == null)
+			return base.ProcessTabKey(forward);
+		next.Select();
+		return true;
 	}
 
 	/// <summary>
