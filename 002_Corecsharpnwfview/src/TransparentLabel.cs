@@ -10,6 +10,7 @@ internal class TransparentLabel : NoPaddingLabel
             // Lets a transparent BackColor be set; together with the extended style below, the
             // parent shows through.
             SetStyle(ControlStyles.SupportsTransparentBackColor, value: true);
+            BackColor = System.Drawing.Color.Transparent;
             SetStyle(ControlStyles.ResizeRedraw, value: true);
             // Double buffering stays off, because a buffered paint would cover the parent content
             // that should show through.
@@ -37,9 +38,14 @@ internal class TransparentLabel : NoPaddingLabel
     }
 
     /// <summary>
-    /// Left empty so no background is painted over what lies underneath.
+    /// Paints no background over what lies underneath. Mono has no WS_EX_TRANSPARENT, so there
+    /// the transparent BackColor paints the parent's background instead.
     /// </summary>
     protected override void OnPaintBackground(PaintEventArgs paintEventArgs)
     {
+        if (System.Type.GetType("Mono.Runtime") != null)
+        {
+            base.OnPaintBackground(paintEventArgs);
+        }
     }
 }
