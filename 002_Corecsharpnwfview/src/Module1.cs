@@ -123,6 +123,16 @@ internal static unsafe partial class Module1
 	}
 
 	/// <summary>
+	/// A popup menu's list of (id, text) pairs; releaseMenuItems frees it.
+	/// </summary>
+	internal static std.NativeMenuItemList* newMenuItems(List<KeyValuePair<int, string>> items)
+	{
+		std.NativeMenuItemList* list = (std.NativeMenuItemList*)@new((uint)sizeof(std.NativeMenuItemList));
+		list->items = GCHandle.ToIntPtr(GCHandle.Alloc(items));
+		return list;
+	}
+
+	/// <summary>
 	/// Frees the popup menu's list; the list is a GCHandle to its (id, text) pairs.
 	/// </summary>
 	internal static void releaseMenuItems(std.NativeMenuItemList* menuItems)

@@ -272,6 +272,8 @@ internal unsafe partial class NWFMainForm
 		if (next == null)
 			return base.ProcessTabKey(forward);
 		next.Select();
+		// A container, such as an edit item's frame, hands the focus on to its first control.
+		next.SelectNextControl(null, forward, true, true, false);
 		return true;
 	}
 

@@ -1,5 +1,8 @@
 using System;
+using System.Collections.Generic;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
+using Corecsharp_nwfview;
 
 internal unsafe partial class NWFViewItem : IDisposable
 {
@@ -22,6 +25,8 @@ internal unsafe partial class NWFViewItem : IDisposable
 	private string itemName;
 
 	private string urlLink;
+
+	internal NWFContextMenuStrip popupMenu;
 
 	/// <summary>
 	/// sti may be null; the name, link and box then keep their default values, but
@@ -110,6 +115,10 @@ internal unsafe partial class NWFViewItem : IDisposable
 		if ((ptr->flags & 0x800) > 0)
 		{
 			control.DoubleClick += handleDoubleClick;
+		}
+		if (isButtonType())
+		{
+			control.Click += handleButtonClick;
 		}
 		GC.KeepAlive(this);
 	}
@@ -543,11 +552,19 @@ internal unsafe partial class NWFViewItem : IDisposable
 	}
 
 	/// <summary>
-	/// The base version shows nothing but still releases the menu list, so callers may always hand
-	/// ownership over.
+	/// Shows the list's entries in a popup menu below the item, which reports a choice with the
+	/// prefix; the list is released, so callers may always hand ownership over.
 	/// </summary>
 	public virtual void showPopupMenu(std.cp* eventPrefix, std.NativeMenuItemList* menuItems)
 	{
+		popupMenu?.Dispose();
+		popupMenu = new NWFContextMenuStrip(StringConverter.convert(eventPrefix));
+		foreach (KeyValuePair<int, string> entry in (List<KeyValuePair<int, string>>)GCHandle.FromIntPtr(menuItems->items).Target)
+		{
+			popupMenu.addMenuItem(entry.Value, entry.Key);
+		}
+		popupMenu.MenuClick += (sender, e) => Module1.getView(view).popupMenuChosen(e.eventPrefix, e.menuId);
+		popupMenu.Show(getControl(), 0, getControl().Height);
 		Module1.releaseMenuItems(menuItems);
 		GC.KeepAlive(this);
 	}
@@ -570,6 +587,11 @@ internal unsafe partial class NWFViewItem : IDisposable
 	public void handleDoubleClick(object sender, EventArgs e)
 	{
 		Module1.getView(view).doubleClicked(getItemID());
+	}
+
+	public void handleButtonClick(object sender, EventArgs e)
+	{
+		Module1.getView(view).buttonClicked(getItemID());
 	}
 
 	public void checkDefaultButtonHit(object sender, KeyPressEventArgs e)

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.Runtime.InteropServices;
 using Corecsharp_nwfview;
 
@@ -65,8 +66,29 @@ internal unsafe partial class NWFView
 		pNamedItems[StringConverter.convert(&sti->name)] = item;
 		item.addToContainer(pForm.getTopPanel());
 		item.initializeControl();
+		item.fetchImage();
 		tagRECT box = new tagRECT { left = sti->left, top = sti->top, right = sti->right, bottom = sti->bottom };
 		item.move(&box);
 		return id;
+	}
+}
+
+internal unsafe partial class NWFViewItem
+{
+	/// <summary>
+	/// Button-like items are measured from their images: the one the template names becomes the
+	/// button's normal image.
+	/// </summary>
+	internal void fetchImage()
+	{
+		int resourceID;
+		if (screenTemplateItem->image.cpSize == 0)
+			return;
+		Image image = int.TryParse(StringConverter.convert(&screenTemplateItem->image), out resourceID)
+			? imageFetcher.getImageFromPngResource(resourceID) : imageFetcher.getImageFromPngFile(&screenTemplateItem->image);
+		if (getControl() is GraphicButton button)
+			button.normalImage = image;
+		else if (getControl() is GraphicTextButton textButton)
+			textButton.normalImage = image;
 	}
 }

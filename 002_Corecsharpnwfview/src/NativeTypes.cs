@@ -105,6 +105,10 @@ internal struct ScreenTemplateItem
 	[FieldOffset(68)] public int controlLineColor;
 	[FieldOffset(72)] public int controlLineThickness;
 	[FieldOffset(76)] public int controlDrawIconID;
+	/// <summary>
+	/// The button image: a PNG resource number or a PNG file's path.
+	/// </summary>
+	[FieldOffset(80)] public std.cp image;
 	[FieldOffset(144)] public std.cp urlLink;
 	[FieldOffset(172)] public std.cp toolTip;
 }

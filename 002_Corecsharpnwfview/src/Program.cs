@@ -72,7 +72,7 @@ internal static unsafe class Program
 			string[] field = words[i].Split(new[] { '=' }, 2);
 			string value = field[1];
 			int number = 0;
-			if (field[0] != "tooltip" && field[0] != "url")
+			if (field[0] != "tooltip" && field[0] != "url" && field[0] != "image")
 				number = Convert.ToInt32(value, value.StartsWith("0x") ? 16 : 10);
 			switch (field[0])
 			{
@@ -86,6 +86,7 @@ internal static unsafe class Program
 			case "controlDrawIconID": sti->controlDrawIconID = number; break;
 			case "tooltip": StringConverter.convert(value.Replace('_', ' '), &sti->toolTip); break;
 			case "url": StringConverter.convert(value, &sti->urlLink); break;
+			case "image": StringConverter.convert(value, &sti->image); break;
 			default: throw new FormatException("unknown item field " + field[0]);
 			}
 		}

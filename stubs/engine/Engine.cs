@@ -95,6 +95,13 @@ internal static unsafe class Engine
 				tokens.RemoveRange(0, count);
 				arguments[i] = type == typeof(string) ? (object)text : (IntPtr)strings(text);
 			}
+			else if (type == typeof(std.NativeMenuItemList*))
+			{
+				// a popup menu's entries to the end of the line: ID=TEXT|ID=TEXT
+				arguments[i] = (IntPtr)Module1.newMenuItems(string.Join(" ", tokens).Split('|').Select(entry => entry.Split(new[] { '=' }, 2))
+					.Select(entry => new KeyValuePair<int, string>(int.Parse(entry[0]), entry[1])).ToList());
+				tokens.Clear();
+			}
 			else if (type == typeof(tagRECT*))
 			{
 				int[] edges = new int[4];

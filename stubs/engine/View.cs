@@ -38,6 +38,21 @@ internal unsafe class View
 		report("doubleClick " + itemID);
 	}
 
+	internal void buttonClicked(int itemID)
+	{
+		report("click " + itemID);
+	}
+
+	internal void popupMenuChosen(string prefix, int id)
+	{
+		report("popup " + prefix + " " + id);
+	}
+
+	internal void dateChosen(int itemID, DateTime date)
+	{
+		report("date " + itemID + " " + date.ToString("yyyy-MM-dd"));
+	}
+
 	internal void closeRequested()
 	{
 		report("close");

@@ -17,6 +17,7 @@ namespace Corecsharp_nwfview
                 this.control = new GraphicButton();
                 this.control.TabStop = false;
                 this.popup = null;
+                this.control.Click += new EventHandler(this.handleClick);
                 flag = true;
             }
             finally

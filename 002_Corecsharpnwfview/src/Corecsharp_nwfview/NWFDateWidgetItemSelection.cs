@@ -1,25 +1,23 @@
 namespace Corecsharp_nwfview
 {
     using System;
-    using System.Drawing;
     using System.Windows.Forms;
 
     internal partial class NWFDateWidgetItem
     {
+        /// <summary>
+        /// One day at a time, today selected; the popup keeps later choices itself.
+        /// </summary>
         private void setCurrentDateSelection(MonthCalendar calendar)
         {
+            calendar.MaxSelectionCount = 1;
+            calendar.SetDate(DateTime.Today);
         }
 
-        private void handleDateSelection(object sender, DateRangeEventArgs e)
+        private unsafe void handleDateSelection(object sender, DateRangeEventArgs e)
         {
-        }
-    }
-
-    internal partial class NWFIconItem
-    {
-        protected Icon loadIcon(int iconId)
-        {
-            return SystemIcons.Information;
+            this.popup.Close();
+            Module1.getView(this.view).dateChosen(this.getItemID(), e.Start);
         }
     }
 }

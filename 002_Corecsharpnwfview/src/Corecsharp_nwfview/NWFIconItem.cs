@@ -84,6 +84,23 @@ namespace Corecsharp_nwfview
             GC.KeepAlive(this);
         }
 
+        /// <summary>
+        /// The ids are the Windows standard icons, IDI_APPLICATION (32512) to IDI_SHIELD (32518).
+        /// </summary>
+        protected Icon loadIcon(int iconId)
+        {
+            switch (iconId)
+            {
+                case 32513: return SystemIcons.Error;
+                case 32514: return SystemIcons.Question;
+                case 32515: return SystemIcons.Warning;
+                case 32516: return SystemIcons.Information;
+                case 32517: return SystemIcons.WinLogo;
+                case 32518: return SystemIcons.Shield;
+                default: return SystemIcons.Application;
+            }
+        }
+
         protected Bitmap convertIconToScaledBitmap(Icon icon)
         {
             Bitmap image = icon.ToBitmap();

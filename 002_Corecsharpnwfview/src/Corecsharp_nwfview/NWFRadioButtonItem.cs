@@ -20,6 +20,8 @@ namespace Corecsharp_nwfview
                 // Tab stop is switched on for each button, since a RadioButton normally gives up
                 // its tab stop when unchecked.
                 this.control.TabStop = true;
+                // setState and the form's Tab handling find the item, and its group, from the button.
+                this.control.Tag = this;
                 GC.KeepAlive(this);
                 flag = true;
             }
@@ -75,6 +77,11 @@ namespace Corecsharp_nwfview
             int width = (int) ef.Width;
             GC.KeepAlive(this);
             return width;
+        }
+
+        public override unsafe void setText(std.cp* text)
+        {
+            this.control.Text = StringConverter.convert(text);
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
