@@ -135,6 +135,7 @@ public unsafe class ViewTests
 		using (var f = new ViewFixture())
 		{
 			Assert.True(f.View.checkFontName(FontFamily.GenericSansSerif.Name));
+			Assert.False(f.View.checkFontName("Zorblax Nonesuch"));
 		}
 	}
 

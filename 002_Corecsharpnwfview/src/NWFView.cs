@@ -334,6 +334,8 @@ internal unsafe partial class NWFView : View
 
 		try {
 			Font toTestFont = new Font(new FontFamily(fontName), 10f, FontStyle.Regular);
+			// Mono substitutes another family for a missing one instead of throwing.
+			didFindFont = string.Equals(toTestFont.FontFamily.Name, fontName, StringComparison.OrdinalIgnoreCase);
 		}
 		catch (ArgumentException) {
 			didFindFont = false;
