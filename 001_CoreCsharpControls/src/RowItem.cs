@@ -63,11 +63,12 @@ namespace CoreCsharpControls
 	}
 
 	/// <summary>
-	/// The columns of one row. A UserReference of -1 means the row has none.
+	/// The columns of one row. A UserReference of -1 means the row has none; a row has a delete
+	/// button unless it is turned off.
 	/// </summary>
 	public class RowItemArray : List<RowItem>
 	{
-		public RowItemArray() { UserReference = -1; }
+		public RowItemArray() { UserReference = -1; HasDeleteButton = true; }
 
 		public Object UserReference { get; set; }
 		public bool HasDeleteButton { get; set; }

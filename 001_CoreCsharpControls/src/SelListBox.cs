@@ -271,7 +271,7 @@ namespace CoreCsharpControls
             row.Size = new Size(innerWidth, RowHeight);
             row.Selectable = Selectable;
             row.TabStop = false;
-            row.HasDeleteButton = newRow.HasDeleteButton;
+            row.HasDeleteButton = newRow.HasDeleteButton && m_controlGraphics.DelButtonNormal != null;
             row.RowDeleted += HandleRowDelete;
             row.RowClicked += HandleRowClicked;
             row.RowRightClicked += HandleRowRightClicked;

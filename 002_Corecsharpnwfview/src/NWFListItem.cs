@@ -552,9 +552,15 @@ class NWFListItem : NWFAddListItem
     base(view, sti)
   {
     containerControl = new ContainerControl();
+    containerControl.Size = this.control.Size;
+    containerControl.Controls.Add(this.control);
+    this.control.Dock = DockStyle.Fill;
+    // The list keeps its own background, so the container's error colour shows only as a border.
+    this.control.BackColor = this.imageFetcher.getBackgroundColorFromResource();
 
     // Tooltips are shown unless flag 0x800000 is set.
     this.showTooltips = (sti->itemTypeFlags & 0x800000) != 0 ? false : true;
+    this.control.ToolTipProvider = showTooltips ? this.control.ToolTipProvider : null;
     this.control.Selectable = true;
     this.control.MinimumRowCount = 5;
 
@@ -593,6 +599,12 @@ class NWFListItem : NWFAddListItem
   unsafe public override void getRect(tagRECT* box)
   {
     this.container.getControlRect(this.containerControl, box);
+    GC.KeepAlive(this);
+  }
+
+  unsafe public override void move(tagRECT* box)
+  {
+    this.container.moveControl(this.containerControl, box);
     GC.KeepAlive(this);
   }
 
@@ -751,18 +763,35 @@ class NWFListItem : NWFAddListItem
 
 partial class NWFSelectListItem
 {
+  /// <summary>
+  /// A chosen row and a deleted row (its button or the Delete key) are reported to the engine.
+  /// </summary>
   unsafe public NWFSelectListItem(NWFView* view, ScreenTemplateItem* sti) :
     base(view, sti)
   {
     control = new SelListBox();
+    control.ToolTipProvider = Module1.getView(view).getForm().getToolTipProvider();
+    control.RowClicked += (sender, e) => Module1.getView(this.view).rowChosen(getItemID(), e.RowIndex);
+    control.DeleteItem += (sender, e) => Module1.getView(this.view).rowDeleted(getItemID(), e.RowIndex);
   }
 }
 
 partial class NWFAddListItem
 {
+  /// <summary>
+  /// As the select list; a while after the pointer leaves the list, the timer's tick stops it and
+  /// repaints the list, so no row stays drawn in its hover state.
+  /// </summary>
   unsafe public NWFAddListItem(NWFView* view, ScreenTemplateItem* sti) :
     base(view, sti)
   {
     control = new SelListBox();
+    control.ToolTipProvider = Module1.getView(view).getForm().getToolTipProvider();
+    control.RowClicked += (sender, e) => Module1.getView(this.view).rowChosen(getItemID(), e.RowIndex);
+    control.DeleteItem += (sender, e) => Module1.getView(this.view).rowDeleted(getItemID(), e.RowIndex);
+    mouseLeaveTimer = new Timer();
+    mouseLeaveTimer.Interval = SystemInformation.MouseHoverTime;
+    mouseLeaveTimer.Tick += (sender, e) => { mouseLeaveTimer.Stop(); control.Invalidate(true); };
+    control.MouseLeave += handleMouseLeave;
   }
 }

@@ -38,6 +38,16 @@ internal unsafe class View
 		report("doubleClick " + itemID);
 	}
 
+	internal void rowChosen(int itemID, int row)
+	{
+		report("choose " + itemID + " " + row);
+	}
+
+	internal void rowDeleted(int itemID, int row)
+	{
+		report("delete " + itemID + " " + row);
+	}
+
 	internal void buttonClicked(int itemID)
 	{
 		report("click " + itemID);

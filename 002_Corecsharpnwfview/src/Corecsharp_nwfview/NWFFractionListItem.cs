@@ -17,6 +17,14 @@ namespace Corecsharp_nwfview
             {
                 this.containerControl = new ContainerControl();
                 this.control = new DataGridView();
+                this.containerControl.Size = this.control.Size;
+                this.containerControl.Controls.Add(this.control);
+                this.control.Dock = DockStyle.Fill;
+                // The columns are named, not titled, so the heading shows each column's name.
+                this.control.ColumnCount = 2;
+                this.control.Columns[0].Name = "Name";
+                this.control.Columns[1].Name = "Fraction";
+                this.control.CellValueChanged += this.textChanged;
                 this.cellValueChanged = false;
                 flag = true;
             }
@@ -120,6 +128,24 @@ namespace Corecsharp_nwfview
             }
             GC.KeepAlive(this);
             return false;
+        }
+
+        /// <summary>
+        /// Writes the line's value and name and whether values are percentages; returns whether a
+        /// cell has changed (textChanged), false for a line out of range.
+        /// </summary>
+        [return: MarshalAs(UnmanagedType.U1)]
+        public override unsafe bool getFractionListLine(int whichLine, std.cp* rValue, std.cp* rName, bool* rUsePercentage)
+        {
+            if (whichLine < 0 || whichLine >= this.control.Rows.Count)
+            {
+                return false;
+            }
+            StringConverter.convert(Convert.ToString(this.control.Rows[whichLine].Cells[1].Value), rValue);
+            StringConverter.convert(Convert.ToString(this.control.Rows[whichLine].Cells[0].Value), rName);
+            *rUsePercentage = this.usePercentage;
+            GC.KeepAlive(this);
+            return this.cellValueChanged;
         }
 
         public override void clearLines(int startLine, int endLine)
