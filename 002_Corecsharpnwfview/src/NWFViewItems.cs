@@ -66,6 +66,7 @@ internal unsafe partial class NWFView
 		pNamedItems[StringConverter.convert(&sti->name)] = item;
 		item.addToContainer(pForm.getTopPanel());
 		item.initializeControl();
+		pForm.FormClosed += (sender, e) => item.Dispose();
 		item.fetchImage();
 		tagRECT box = new tagRECT { left = sti->left, top = sti->top, right = sti->right, bottom = sti->bottom };
 		item.move(&box);

@@ -18,7 +18,7 @@ namespace std
 	}
 
 	/// <summary>
-	/// Guidebook topics as the engine hands them over: each topic's name and its content.
+	/// Guidebook topics as the engine hands them over: a GCHandle to an ArrayList of helpTopicType.
 	/// </summary>
 	internal struct NativeContentList
 	{
