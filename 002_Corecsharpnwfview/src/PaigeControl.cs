@@ -31,7 +31,7 @@ partial class PaigeControl : Control
     HWND__* viewWindow = Module1.getViewWindow((View*)view);
 
     Module1.RegisterPaigeControlScreenItem(viewWindow, nativeWindow, controlID);
-    Module1.SendMessageW(nativeWindow, 5144, 0, (Int32)viewWindow);
+    NativeHelpers.SendMessageW(nativeWindow, 5144, 0, (Int32)viewWindow);
     GC.KeepAlive(this);
   }
 
@@ -63,14 +63,14 @@ partial class PaigeControl : Control
 
   unsafe public Int32 getTextHeight()
   {
-    Int32 retVal = Module1.SendMessageW(this.getNativeWindow(), 5134, 0, 0);
+    Int32 retVal = NativeHelpers.SendMessageW(this.getNativeWindow(), 5134, 0, 0);
     GC.KeepAlive(this);
     return retVal;
   }
 
   unsafe public Int32 getTextNumLines()
   {
-    Int32 retVal = Module1.SendMessageW(this.getNativeWindow(), 4016 + 7262, 0, 0);
+    Int32 retVal = NativeHelpers.SendMessageW(this.getNativeWindow(), 4016 + 7262, 0, 0);
     GC.KeepAlive(this);
     return retVal;
   }
@@ -91,7 +91,7 @@ partial class PaigeControl : Control
   {
     if ((flags & 0x4) > 0)
     {
-      Module1.SendMessageW(this.getNativeWindow(), 769, 0, 0);
+      NativeHelpers.SendMessageW(this.getNativeWindow(), 769, 0, 0);
     }
     GC.KeepAlive(this);
   }

@@ -2,6 +2,7 @@
 // flags and answers the messages the view sends it; it draws nothing.
 using System;
 using System.Collections.Generic;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
 
 internal static unsafe partial class Module1
@@ -17,8 +18,17 @@ internal static unsafe partial class Module1
 
 	internal static readonly Dictionary<IntPtr, PaigeWindow> paigeWindows = new Dictionary<IntPtr, PaigeWindow>();
 
+	internal delegate int WindowProcedure(HWND__* hWnd, uint msg, uint wParam, int lParam);
+
+	private static readonly WindowProcedure paigeProcedure = paigeWindowProcedure;
+
+	// The win32 stand-in's SendMessageW hands every message to this procedure.
+	[DllImport("user32.dll")]
+	private static extern void SetWindowProcedure(WindowProcedure procedure);
+
 	internal static void RegisterPaigeControlScreenItem(HWND__* viewWindow, HWND__* nativeWindow, int controlID)
 	{
+		SetWindowProcedure(paigeProcedure);
 		paigeWindows[(IntPtr)nativeWindow] = new PaigeWindow { viewWindow = (IntPtr)viewWindow, controlID = controlID };
 	}
 
@@ -52,7 +62,7 @@ internal static unsafe partial class Module1
 	/// The paige window's messages: 5144 hands it the view window, 5134 asks its text height (a line
 	/// of the default font per content line), 11278 its lines, 769 (WM_COPY) copies to the clipboard.
 	/// </summary>
-	internal static int SendMessageW(HWND__* hWnd, uint msg, uint wParam, int lParam)
+	private static int paigeWindowProcedure(HWND__* hWnd, uint msg, uint wParam, int lParam)
 	{
 		PaigeWindow window = paigeWindow(hWnd);
 		int lines = window.content.Length == 0 ? 0 : window.content.Split('\n').Length;

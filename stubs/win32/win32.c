@@ -2,8 +2,17 @@
    Built twice with gcc (libuser32.so, libkernel32.so) so Mono finds them beside the program. */
 #include <unistd.h>
 
-/* Messages (WM_SETREDRAW, the rich edit event masks) go nowhere and answer 0. */
-int SendMessageW(void *window, unsigned int message, unsigned int wParam, int lParam) { return 0; }
+/* Messages go to the window procedure the Paige stand-in hands over (it answers its own windows);
+   without one (WM_SETREDRAW, the rich edit event masks) they go nowhere and answer 0. */
+typedef int (*WindowProcedure)(void *window, unsigned int message, unsigned int wParam, int lParam);
+static WindowProcedure windowProcedure;
+
+void SetWindowProcedure(WindowProcedure procedure) { windowProcedure = procedure; }
+
+int SendMessageW(void *window, unsigned int message, unsigned int wParam, int lParam)
+{
+	return windowProcedure ? windowProcedure(window, message, wParam, lParam) : 0;
+}
 
 /* Mono's Windows Forms repaints on its own. */
 int InvalidateRect(void *window, void *rect, int erase) { return 1; }
