@@ -7,6 +7,13 @@ namespace CoreCsharpControls
 	/// </summary>
 	public class FlatTextBox : TextBox
 	{
+		/// <summary>
+		/// Mono counts these lines from 1; Windows, and the edit items, from 0.
+		/// </summary>
+		public override int GetLineFromCharIndex(int index)
+		{
+			return base.GetLineFromCharIndex(index) - (System.Type.GetType("Mono.Runtime") != null ? 1 : 0);
+		}
 	}
 
 	/// <summary>

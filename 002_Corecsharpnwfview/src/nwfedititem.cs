@@ -16,6 +16,11 @@ internal unsafe class NWFEditItem : NWFViewItem
 	// STATIC fields
 	/////////////////////
 
+	// Bits of the template item's itemTypeFlags: a field of several lines, a field that completes
+	// names.
+	internal const int SeveralLines = 0x1;
+	internal const int CompletesNames = 0x2;
+
 	// INSTANCE fields
 	/////////////////////
 
@@ -54,6 +59,19 @@ internal unsafe class NWFEditItem : NWFViewItem
 			}
 			showingVerticalScrollbar = false;
 			containerControl = new ContainerControl ();
+			control.Dock = DockStyle.Fill;
+			containerControl.Controls.Add (control);
+			control.Multiline = (sti->itemTypeFlags & SeveralLines) != 0;
+			// One line completes through the text box's own Append mode, several through
+			// handleKeyPress.
+			if (autoCompleteNames () && !control.Multiline) {
+				control.AutoCompleteSource = AutoCompleteSource.CustomSource;
+			}
+			control.PreviewKeyDown += new PreviewKeyDownEventHandler (handlePreviewKeyDown);
+			control.KeyDown += new KeyEventHandler (handleKeyDown);
+			control.KeyPress += new KeyPressEventHandler (handleKeyPress);
+			control.Enter += new EventHandler (handleEnter);
+			control.TextChanged += new EventHandler (handleTextChanged);
 			ok = true;
 		} finally {
 			if (!ok) {
@@ -191,6 +209,21 @@ internal unsafe class NWFEditItem : NWFViewItem
 	public override void setScreenField (std.cp *field)
 	{
 		setText (field);
+	}
+
+	public override void setText (std.cp *text)
+	{
+		control.Text = StringConverter.convert (text);
+		GC.KeepAlive (this);
+	}
+
+	/// <summary>
+	/// The engine hands over the names a names field completes, one at a time.
+	/// </summary>
+	public void addAutoCompleteName (std.cp *name)
+	{
+		control.AutoCompleteCustomSource.Add (StringConverter.convert (name));
+		GC.KeepAlive (this);
 	}
 
 	public override void selectLine (int whichLine, [MarshalAs (UnmanagedType.U1)]bool onlyOne)
@@ -357,7 +390,7 @@ internal unsafe class NWFEditItem : NWFViewItem
 
 	private bool autoCompleteNames ()
 	{
-		return false;
+		return (screenTemplateItem->itemTypeFlags & CompletesNames) != 0;
 	}
 
 	[HandleProcessCorruptedStateExceptions]

@@ -49,6 +49,15 @@ internal unsafe class NWFEditWithSpellcheckItem : NWFViewItem
 				}
 			}
 			containerControl = new ContainerControl ();
+			control.Dock = DockStyle.Fill;
+			containerControl.Controls.Add (control);
+			control.Multiline = (sti->itemTypeFlags & NWFEditItem.SeveralLines) != 0;
+			// The text box has no selection-changed event, so selectionChanged stays unhooked.
+			control.PreviewKeyDown += new PreviewKeyDownEventHandler (previewKeyDown);
+			control.KeyDown += new KeyEventHandler (keyDown);
+			control.TextChanged += new EventHandler (textChanged);
+			control.MouseUp += new MouseEventHandler (mouseUp);
+			control.Enter += new EventHandler (enter);
 			ok = true;
 		} finally {
 			if (!ok) {
@@ -162,6 +171,12 @@ internal unsafe class NWFEditWithSpellcheckItem : NWFViewItem
 	public override void setScreenField (std.cp *field)
 	{
 		setText (field);
+	}
+
+	public override void setText (std.cp *text)
+	{
+		control.Text = StringConverter.convert (text);
+		GC.KeepAlive (this);
 	}
 
 	public void previewKeyDown (object sender, PreviewKeyDownEventArgs e)
