@@ -20,14 +20,14 @@ public class FulfillmentTests
         probe.Start();
         int port = ((IPEndPoint)probe.LocalEndpoint).Port;
         probe.Stop();
-        Environment.SetEnvironmentVariable("FULFILLMENT_URL", $"http://127.0.0.1:{port}/index.php/api/v1/willmaker/");
+        Environment.SetEnvironmentVariable("FULFILLMENT_URL", $"http://127.0.0.1:{port}/api/");
         return port;
     }
 
     static string Log() => File.Exists(LogFile) ? File.ReadAllText(LogFile) : "";
 
     static FulFillment.RegisterRequest Registration(string email) =>
-        new FulFillment.RegisterRequest { name = "Ann", email = email, product = "willmaker", reg_code = "R1" };
+        new FulFillment.RegisterRequest { name = "Ann", email = email, product = "sample", reg_code = "R1" };
 
     [Fact]
     public async Task SendEventPostsTheEventJsonWithTheHeaderAndLogsBothBodies()
@@ -50,7 +50,7 @@ public class FulfillmentTests
         {
             var rsp = await FulFillment.SendRegistration(Registration("ann@example.com"));
             Assert.Equal(0, rsp.statusCode);
-            Assert.Equal("registered Ann <ann@example.com> for willmaker", rsp.message);
+            Assert.Equal("registered Ann <ann@example.com> for sample", rsp.message);
             Assert.Single(stub.Accepted);
         }
     }

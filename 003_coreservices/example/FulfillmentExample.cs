@@ -9,11 +9,11 @@ static class FulfillmentExample
     {
         if (Environment.GetEnvironmentVariable("FULFILLMENT_URL") == null)
         {
-            Console.Error.WriteLine("set FULFILLMENT_URL, e.g. http://127.0.0.1:8085/index.php/api/v1/willmaker/");
+            Console.Error.WriteLine("set FULFILLMENT_URL, e.g. http://127.0.0.1:8085/api/");
             return 1;
         }
         FulFillment.SendEvent(new FulFillment.EventRequest { unique_id = "machine-1", event_key = "app_start", param = "", reg_code = "ABC-123" }).Wait();
-        var rsp = FulFillment.SendRegistration(new FulFillment.RegisterRequest { name = "Ann Lee", email = "ann@example.com", product = "willmaker", reg_code = "ABC-123" }).Result;
+        var rsp = FulFillment.SendRegistration(new FulFillment.RegisterRequest { name = "Ann Lee", email = "ann@example.com", product = "sample", reg_code = "ABC-123" }).Result;
         Console.WriteLine($"statusCode {rsp.statusCode}, message {rsp.message}");
         return 0;
     }
