@@ -29,11 +29,13 @@ public unsafe class EditItemTests
 			Assert.Equal("second", box.SelectedText);
 			f.Item("memo").setItemMaxEntry(10);
 			Assert.Equal(10, box.MaxLength);
+			Color before = box.Parent.BackColor;
 			f.Item("memo").setErrorState();
 			Assert.Equal(Color.FromArgb(255, 0, 0), box.Parent.BackColor);
 			Assert.NotEqual(0, box.Parent.Padding.Top);
 			f.Item("memo").clearErrorState();
 			Assert.Equal(0, box.Parent.Padding.Top);
+			Assert.Equal(before, box.Parent.BackColor);
 		}
 	}
 

@@ -134,6 +134,7 @@ internal unsafe class NWFEditItem : NWFViewItem
 	public override void clearErrorState ()
 	{
 		containerControl.Padding = Padding.Empty;
+		containerControl.BackColor = Color.Empty;
 		GC.KeepAlive (this);
 	}
 

@@ -112,6 +112,7 @@ internal unsafe class NWFEditWithSpellcheckItem : NWFViewItem
 	public override void clearErrorState ()
 	{
 		containerControl.Padding = Padding.Empty;
+		containerControl.BackColor = Color.Empty;
 		GC.KeepAlive (this);
 	}
 
