@@ -1,4 +1,5 @@
 using System.Drawing;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using CoreCsharpControls;
@@ -79,6 +80,26 @@ public unsafe class ListItemTests
 			f.Call("lst appendLine Two");
 			f.Call("lst setScreenField Two");
 			Assert.Equal(new[] { 1, 1 }, new[] { List(f, "lst").SelectedIndex, List(f, "lst").FocusIndex });
+		}
+	}
+
+	[Fact]
+	public void FirstColumnarLineSetsEqualColumnsAndSetLineRedrawsTheRow()
+	{
+		using (var f = new ViewFixture())
+		{
+			f.Add(8, "sel", 0, 0, 200, 100);
+			f.Add(11, "add", 0, 100, 200, 200);
+			f.Form.Show();
+			f.Call("sel appendColumnarLine Smith|42 2 -1");
+			f.Call("sel appendColumnarLine Jones|7|x 2 -1");   // no longer empty: the count stays
+			Assert.Equal(new[] { -50, -50 }, List(f, "sel").ColumnWidths);
+			f.Call("add appendLine Bob");
+			Control row = List(f, "add").Controls[0].Controls.OfType<SelListRow>().Single();
+			bool redrawn = false;
+			row.Invalidated += (s, e) => redrawn = true;
+			f.Call("add setLine 0 Bobby");
+			Assert.True(redrawn);
 		}
 	}
 

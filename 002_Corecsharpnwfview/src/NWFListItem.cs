@@ -74,10 +74,18 @@ partial class NWFSelectListItem : NWFViewItem
 
   /// <summary>
   /// Each std.cp entry is read as a 24-byte record, so the pointer advances 24 bytes per column;
-  /// cntItems of zero adds an empty row.
+  /// cntItems of zero adds an empty row. The first line of an empty list with more items than
+  /// columns sets the column count, each column an equal share of the row (SelListRow reads a
+  /// proportional width as a percentage).
   /// </summary>
   unsafe public override Int32 appendColumnarLine(std.cp* lineItems, Int32 cntItems, Int32 reference)
   {
+    if (control.Items.Count == 0 && cntItems > control.ColumnCount)
+    {
+      control.ColumnCount = cntItems;
+      for (Int32 i = 0; i < cntItems; i++)
+        control.ColumnWidths[i] = -100 / cntItems;
+    }
     RowItemArray newArray = new RowItemArray();
 
     for (Int32 i = 0; i < cntItems; i++)
@@ -128,6 +136,7 @@ partial class NWFSelectListItem : NWFViewItem
       {
         RowItem itemToDelete = itemRow[0];
         itemToDelete.Text = StringConverter.convert(text);
+        control.Invalidate(true);
       }
     }
     GC.KeepAlive(this);
@@ -333,6 +342,7 @@ partial class NWFAddListItem : NWFViewItem
       {
         RowItem itemToDelete = itemRow[0];
         itemToDelete.Text = StringConverter.convert(text);
+        control.Invalidate(true);
       }
     }
     GC.KeepAlive(this);
