@@ -18,6 +18,9 @@ public unsafe class ViewTests
 			var menu = f.Form.getMenu();
 			((ToolStripMenuItem)menu.getItemById(5101)).PerformClick();
 			Assert.Contains("event menu 5101", f.Events);
+			f.View.updateMenuEditControl();   // no item in focus: all seven disabled
+			for (int id = 5101; id <= 5107; id++)
+				Assert.False(((ToolStripMenuItem)menu.getItemById(id)).Enabled);
 
 			f.View.setItemInFocus(f.Item("label"));
 			f.View.updateMenuEditControl();

@@ -147,9 +147,10 @@ internal static unsafe partial class Module1
 
 internal static unsafe class NWFViewGlobals
 {
+	// With no item in focus, the view's placeholder item (ids start at 1, so 0 finds it).
 	internal static NWFViewItem getCurrentItem(NWFView* view)
 	{
-		return Module1.getView(view).getItemInFocus();
+		return Module1.getView(view).getItemInFocus() ?? Module1.getView(view).findItemById(0);
 	}
 
 	internal static ProgramFontAndColorChoices* getProgramFontAndColorChoices()
