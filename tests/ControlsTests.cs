@@ -96,6 +96,15 @@ public class ControlsTests
     }
 
     [Fact]
+    public void ClickOnTheSelectedRowClearsItAndAThirdClickSelectsItAgain()
+    {
+        var list = List("Apple", "Banana");
+        for (int i = 0; i < 3; i++) Click(Rows(list)[1]);
+        Assert.Equal(new[] { "changed 1", "click 1 11", "changed -1", "click 1 11", "changed 1", "click 1 11" }, log);
+        Assert.True(list.GetSelected(1));
+    }
+
+    [Fact]
     public void SelectionModesDecideWhatStaysSelected()
     {
         var list = List("Apple", "Banana", "Cherry");

@@ -1000,8 +1000,8 @@ namespace CoreCsharpControls
             }
         }
         /// <summary>
-        /// In One mode, clicking the row that is already selected clears the selection but leaves
-        /// m_selectedIndex pointing at it. In MultiExtended mode, holding Control adds the row to
+        /// In One mode, clicking the row that is already selected clears the selection and
+        /// m_selectedIndex, so a later click selects it again. In MultiExtended mode, holding Control adds the row to
         /// the selection; otherwise every other row is deselected first.
         /// </summary>
         private void SetSelectionToRow(int whichRow)
@@ -1020,6 +1020,10 @@ namespace CoreCsharpControls
                     selectedRow.Selected = true;
                     selectedRow.Invalidate();
                     m_selectedIndex = whichRow;
+                }
+                else
+                {
+                    m_selectedIndex = -1;
                 }
             }
             else if (SelectionMode == SelectionMode.MultiExtended && !Control.ModifierKeys.HasFlag(Keys.Control))
