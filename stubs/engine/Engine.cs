@@ -52,7 +52,15 @@ internal static unsafe class Engine
 		foreach (MethodInfo method in overloads)
 		{
 			List<Func<string>> outputs = new List<Func<string>>();
-			object[] arguments = parse(method.GetParameters(), rest, outputs);
+			object[] arguments;
+			try
+			{
+				arguments = parse(method.GetParameters(), rest, outputs);
+			}
+			catch (Exception)
+			{
+				continue;
+			}
 			if (arguments == null)
 				continue;
 			try
