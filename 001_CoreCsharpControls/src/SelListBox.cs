@@ -1001,8 +1001,8 @@ namespace CoreCsharpControls
         }
         /// <summary>
         /// In One mode, clicking the row that is already selected clears the selection and
-        /// m_selectedIndex, so a later click selects it again. In MultiExtended mode, holding Control adds the row to
-        /// the selection; otherwise every other row is deselected first.
+        /// m_selectedIndex, so a later click selects it again. In MultiExtended mode, holding
+        /// Control adds the row to the selection; otherwise every other row is deselected first.
         /// </summary>
         private void SetSelectionToRow(int whichRow)
         {
