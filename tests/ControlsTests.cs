@@ -151,6 +151,8 @@ public class ControlsTests
     {
         var list = List("Apple", "Banana");
         SelListRow row = Rows(list)[1];
+        Call(row, "OnMouseDown", new MouseEventArgs(MouseButtons.Right, 1, 20, 5, 0));
+        Call(row, "OnMouseUp", new MouseEventArgs(MouseButtons.Right, 1, 20, 5, 0));   // a right click first
         Click(row, row.Width - 20, row.Height / 2);
         list.SetFocusToRow(1);
         list.Key(Keys.Delete);
@@ -172,11 +174,31 @@ public class ControlsTests
         Click(rows[1]);
         Assert.Equal(new[] { "changed 1", "click 1 12" }, log);
         list.Items.Clear();
+        Assert.True(rows.All(r => r.IsDisposed));
         Assert.Equal(0, list.Items.Count);
         Assert.Empty(Rows(list));
         Assert.Equal(-1, list.SelectedIndex);
         list.Items.Add(Row("Damson", "x"));
         Assert.Equal(list.HeaderHeight, Rows(list)[0].Top);
+    }
+
+    [Fact]
+    public void HeaderSetToNullBeforeAnyRowRemovesTheHeader()
+    {
+        var list = List();
+        list.Header = null;
+        Assert.Equal(0, list.HeaderHeight);
+        list.Items.Add(Row("Apple", "x"));
+        Assert.Empty(list.Controls[0].Controls.OfType<Panel>().SelectMany(p => p.Controls.OfType<SelListRow>()));   // no header row
+        Assert.Equal(0, Rows(list)[0].Top);
+    }
+
+    [Fact]
+    public void RowWithoutGraphicsTakesTheHoverLookWhenThePointerEnters()
+    {
+        var row = new SelListRow(0, null, null) { RowItems = Row("Apple") };
+        Call(row, "OnMouseEnter", EventArgs.Empty);
+        Assert.Equal(SelListRow.States.Hover, row.State);
     }
 
     [Fact]

@@ -327,13 +327,17 @@ namespace CoreCsharpControls
             }
         }
         /// <summary>
-        /// Removes every control from the list panel, including the header panel and filler lines,
-        /// and then rebuilds the header when one is set. The blankSeparators list itself is left as
-        /// it is and is rebuilt by AddMinimumRows.
+        /// Removes and disposes every control in the list panel, including the header panel and
+        /// filler lines, and then rebuilds the header when one is set. The blankSeparators list
+        /// itself is left as it is and is rebuilt by AddMinimumRows.
         /// </summary>
         public void Clear()
         {
+            Control[] removed = new Control[this.listPanel.Controls.Count];
+            this.listPanel.Controls.CopyTo(removed, 0);
             this.listPanel.Controls.Clear();
+            foreach (Control ctrl in removed)
+                ctrl.Dispose();
             rows.Clear();
             separators.Clear();
             m_selectedIndex = -1;
@@ -816,19 +820,25 @@ namespace CoreCsharpControls
             }
         }
         /// <summary>
-        /// Builds a new header panel from Header on every call and sets HeaderHeight. Header must
-        /// be non-null and hold no more items than ColumnCount. Whether a header line is added
-        /// depends on HasHeaderLine at the time of the call.
+        /// Builds a new header panel from Header on every call, in place of the one before, and sets
+        /// HeaderHeight. Header must hold no more items than ColumnCount; a null Header shows no
+        /// header row. Whether a header line is added depends on HasHeaderLine at the time of the
+        /// call.
         /// </summary>
         public void AddHeaderControls()
         {
+            if (m_headerPanel != null)
+            {
+                listPanel.Controls.Remove(m_headerPanel);
+                m_headerPanel.Dispose();
+            }
             m_headerPanel = new Panel();
             m_headerHeight = 0;
-            if (header.Count > ColumnCount)
+            if (header != null && header.Count > ColumnCount)
             {
                 throw new ArgumentOutOfRangeException();
             }
-            if (header.Count > 0)
+            if (header != null && header.Count > 0)
             {
                 SelListRow row = new SelListRow(header.Count, null, null);
                 // The header height follows the font of the first header item plus 2 pixels. The
@@ -1337,7 +1347,7 @@ namespace CoreCsharpControls
         public Rectangle ActiveBounds()
         {
             int locY = this.Bounds.Top;
-            if (HasHeaderLine)
+            if (Header != null || HasHeaderLine)
             {
                 locY += HeaderHeight;
             }

@@ -68,8 +68,8 @@ namespace CoreCsharpControls
 		#endregion
 
 		/// <summary>
-		/// When controlGraphics is null the image arrays are never created, yet the State setter
-		/// and the delete-button members index into them.
+		/// When controlGraphics is null the image arrays are never created: the State setter then
+		/// sets no images, and the delete-button members must not be used.
 		/// </summary>
 		public SelListRow(int rowIndex, Object userReference, SelListGraphics controlGraphics)
 		{
@@ -181,6 +181,8 @@ namespace CoreCsharpControls
 					format.Trimming = StringTrimming.EllipsisCharacter;
 					RectangleF textRect = new RectangleF(xcoord, 0, width, Height);
 					pe.Graphics.DrawString(item.ToString(), item.Font, brush, textRect, format);
+					brush.Dispose();
+					format.Dispose();
 				}
 				else if (item.GetType() == typeof(ActionButtonItem))
 				{
@@ -337,9 +339,9 @@ namespace CoreCsharpControls
 					Enabled = !(value == States.Disabled);
 					m_state = value;
 					// background image
-					this.BackgroundImage = m_bkgImages[(int)m_state];
+					this.BackgroundImage = m_bkgImages?[(int)m_state];
 					// delete button image
-					m_curDeleteButtonImage = m_delButtonImages[(int)m_state];
+					m_curDeleteButtonImage = m_delButtonImages?[(int)m_state];
 					Invalidate();
 				}
 			}
@@ -503,7 +505,9 @@ namespace CoreCsharpControls
 				{
 					hoverTimer.Stop();
 					hoverTimer.Start();
-					lastMouseLocation = e.Location;
+					// Left for the tooltip timer's block to update, so that timer restarts too.
+					if (!tooltipHoverTimer.Enabled)
+						lastMouseLocation = e.Location;
 				}
 			}
 			if (tooltipHoverTimer.Enabled)
@@ -614,6 +618,9 @@ namespace CoreCsharpControls
 				args.RowIndex = m_index;
 				args.UserReference = m_userReference;
 				OnMouseRightClick(args);
+				// The right press set a press flag too; clear it so a later left release is read afresh.
+				clicked = false;
+				deleteButtonClicked = false;
 				base.OnMouseUp(e);
 				return;
 			}
@@ -741,6 +748,12 @@ namespace CoreCsharpControls
 					for (int i = 0; i < RowItems.Count; i++)
 					{
 						RowItem item = RowItems[i];
+						// Columns are placed as OnPaint places them.
+						int xcoord = x;
+						if (item.Alignment == RowItem.Alignments.leftAlign)
+							xcoord += item.Offset;
+						else if (item.Alignment == RowItem.Alignments.rightAlign)
+							xcoord = Width - item.Offset;
 
 						int width;
 						if (item.WidthProportion > 0)
@@ -748,7 +761,7 @@ namespace CoreCsharpControls
 						else
 							width = item.Width;
 
-						if (clientpt.X >= x && clientpt.X < x + width)
+						if (clientpt.X >= xcoord && clientpt.X < xcoord + width)
 						{
 							// An empty tooltip means nothing is shown for this column.
 							if (item.ToolTip == "")
@@ -760,7 +773,7 @@ namespace CoreCsharpControls
 							}
 							break;
 						}
-						x += width;
+						x = xcoord + width;
 					}
 				}
 			}

@@ -43,7 +43,7 @@ namespace CoreCsharpControls
 
 		protected override void OnPaint( PaintEventArgs pe )
 		{
-			Pen p = new Pen(mLineColor, mLineThickness);
+			using (Pen p = new Pen(mLineColor, mLineThickness))
 			// The pen is centred on y = thickness / 2, so the stroke starts near the top edge. For
 			// example, a thickness of 3 gives y = 1.
 			pe.Graphics.DrawLine( p, 0, mLineThickness/2,
