@@ -158,6 +158,20 @@ public unsafe class ButtonWidgetTests
 	}
 
 	[Fact]
+	public void ButtonsHandTheirDialogResultToTheirForm()
+	{
+		foreach (Control button in new Control[] { new GraphicButton { DialogResult = DialogResult.OK }, new GraphicTextButton { DialogResult = DialogResult.Cancel } })
+		{
+			using (var form = new Form())
+			{
+				form.Controls.Add(button);
+				raise(button, "OnClick", EventArgs.Empty);
+				Assert.Equal(((IButtonControl)button).DialogResult, form.DialogResult);
+			}
+		}
+	}
+
+	[Fact]
 	public void GraphicButtonImageFollowsHoverPressedAndDisabledStates()
 	{
 		Image normal = new Bitmap(1, 1), hover = new Bitmap(1, 1), pressed = new Bitmap(1, 1), inactive = new Bitmap(1, 1);

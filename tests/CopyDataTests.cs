@@ -39,12 +39,12 @@ public unsafe class CopyDataTests
 	}
 
 	[Fact]
-	public void ActivationRequestBringsTheFormForwardAndReturnsZero()
+	public void ActivationRequestBringsTheFormForwardAndReturnsOne()
 	{
 		using (var f = new ViewFixture())
 		{
 			f.Form.Show();
-			Assert.Equal(0, deliver(f.Form, 102, ""));
+			Assert.Equal(1, deliver(f.Form, 102, ""));
 			Assert.DoesNotContain("event", f.Events);
 		}
 	}

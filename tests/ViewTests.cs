@@ -48,6 +48,32 @@ public unsafe class ViewTests
 	}
 
 	[Fact]
+	public void StaticTextLaysOutInTheLabelsWidthWhenOnlyPartIsRepainted()
+	{
+		using (var f = new ViewFixture())
+		{
+			f.Add(2, "plain", 0, 0, 200, 40);
+			f.Add(2, "dotted", 0, 50, 200, 70, flags: 0x8);
+			foreach (string name in new[] { "plain", "dotted" })
+			{
+				Control label = f.Item(name).getControl();
+				label.Text = "Wide words";
+				using (var bmp = new Bitmap(200, 40))
+				using (Graphics g = Graphics.FromImage(bmp))
+				{
+					g.Clear(Color.White);
+					label.GetType().GetMethod("OnPaint", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(label, new object[] { new PaintEventArgs(g, new Rectangle(0, 0, 10, 40)) });
+					int lastInk = 0;
+					for (int x = 0; x < 200; x++)
+						for (int y = 0; y < label.Font.Height; y++)
+							if (bmp.GetPixel(x, y).GetBrightness() < 0.5f) lastInk = x;
+					Assert.True(lastInk > 40, name + ": both words on the first line");
+				}
+			}
+		}
+	}
+
+	[Fact]
 	public void DirtyFlagsOfItemsAndView()
 	{
 		using (var f = new ViewFixture())
@@ -70,6 +96,7 @@ public unsafe class ViewTests
 		{
 			f.Add(4, "enter", 0, 0, 100, 20, flags: 0x20000);
 			int wanted = f.Add(9, "attention", 0, 30, 100, 50, flags: 0x1000);
+			Assert.Equal(-1, f.View.getItemInFocusId());   // nothing has had focus yet
 			f.Form.Show();
 			f.View.focusFirstItem();
 			Assert.Equal(wanted, f.View.getItemInFocusId());

@@ -11,8 +11,7 @@ internal class AutoEllipsisLabel : TransparentLabel
     {
         Color foreColor = ForeColor;
         int height = Height;
-        Rectangle clipRectangle = paintEventArgs.ClipRectangle;
-        Rectangle zeroER = new Rectangle(0, 0, clipRectangle.Width, height);
+        Rectangle zeroER = new Rectangle(0, 0, Width, height);
         Font font = Font;
         string text = Text;
         TextRenderer.DrawText(paintEventArgs.Graphics, text, font, zeroER, foreColor, TextFormatFlags.WordEllipsis | TextFormatFlags.NoPadding);

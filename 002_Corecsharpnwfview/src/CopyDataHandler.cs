@@ -29,6 +29,7 @@ internal unsafe partial class CopyDataHandler
 				break;
 			case ActivationRequest:
 				handleActivationRequest(data);
+				handled = 1;
 				break;
 			}
 		}

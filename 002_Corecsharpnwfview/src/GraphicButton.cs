@@ -306,11 +306,25 @@ internal class GraphicButton : PictureBox, IButtonControl
         {
             PerformClick();
         }
+        base.OnKeyUp(e);
     }
 
     /// <summary>
-    /// Later checks win: hover, then pressed, then focus images, then disabled last. A disabled
-    /// button shows inactiveImage even when that is null.
+    /// Like a Button, a click hands DialogResult to the parent form, so a modal dialog closes with it.
+    /// </summary>
+    protected override void OnClick(EventArgs e)
+    {
+        Form form = FindForm();
+        if (form != null)
+        {
+            form.DialogResult = DialogResult;
+        }
+        base.OnClick(e);
+    }
+
+    /// <summary>
+    /// Later checks win: hover, then pressed, then the default button's images, then focus images,
+    /// then disabled last. A disabled button shows inactiveImage even when that is null.
     /// </summary>
     private void setCurrentImage()
     {
@@ -329,6 +343,14 @@ internal class GraphicButton : PictureBox, IButtonControl
         if (selected && selectedImage != null)
         {
             normalImage = selectedImage;
+        }
+        if (isDefault && defaultImage != null)
+        {
+            normalImage = defaultImage;
+        }
+        if (isDefault && selected && defaultSelectedImage != null)
+        {
+            normalImage = defaultSelectedImage;
         }
         if (Focused && !hover && defaultFocusImage != null)
         {

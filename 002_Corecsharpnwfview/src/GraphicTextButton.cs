@@ -325,11 +325,11 @@ internal class GraphicTextButton : Control, IButtonControl
 
     protected override void OnPaint(PaintEventArgs pe)
     {
-        // When disabled, GrayText replaces the fore color but the brush made first is not
-        // disposed.
+        // When disabled, GrayText replaces the fore color.
         SolidBrush brush = new SolidBrush(ForeColor);
         if (!Enabled)
         {
+            brush.Dispose();
             brush = new SolidBrush(SystemColors.GrayText);
         }
         Graphics graphics = pe.Graphics;
@@ -344,6 +344,8 @@ internal class GraphicTextButton : Control, IButtonControl
         stringFormat.LineAlignment = StringAlignment.Center;
         stringFormat.Alignment = StringAlignment.Center;
         pe.Graphics.DrawString(Text, Font, brush, zeroER, stringFormat);
+        brush.Dispose();
+        stringFormat.Dispose();
         if (Focused)
         {
             int height2 = Height;
@@ -382,6 +384,20 @@ internal class GraphicTextButton : Control, IButtonControl
         {
             PerformClick();
         }
+        base.OnKeyUp(e);
+    }
+
+    /// <summary>
+    /// Like a Button, a click hands DialogResult to the parent form, so a modal dialog closes with it.
+    /// </summary>
+    protected override void OnClick(EventArgs e)
+    {
+        Form form = FindForm();
+        if (form != null)
+        {
+            form.DialogResult = DialogResult;
+        }
+        base.OnClick(e);
     }
 
     /// <summary>

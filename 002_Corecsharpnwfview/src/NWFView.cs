@@ -229,10 +229,10 @@ internal unsafe partial class NWFView : View
 	}
 
 	/// <summary>
-	/// Relies on itemInFocus having been set; while it is still null this throws.
+	/// The focused text entry's id; -1 for any other item, and while no item has had focus yet.
 	/// </summary>
 	internal int getItemInFocusId() {
-		if (itemInFocus.getType() == TextEntryItem)
+		if (itemInFocus != null && itemInFocus.getType() == TextEntryItem)
 			return itemInFocus.getItemID();
 		else
 			return -1;
@@ -333,7 +333,8 @@ internal unsafe partial class NWFView : View
 		bool didFindFont = true;
 
 		try {
-			Font toTestFont = new Font(new FontFamily(fontName), 10f, FontStyle.Regular);
+			using (FontFamily family = new FontFamily(fontName))
+			using (Font toTestFont = new Font(family, 10f, FontStyle.Regular))
 			// Mono substitutes another family for a missing one instead of throwing.
 			didFindFont = string.Equals(toTestFont.FontFamily.Name, fontName, StringComparison.OrdinalIgnoreCase);
 		}

@@ -47,7 +47,10 @@ internal unsafe partial class NWFViewManager
 			Process candidate = processes[i];
 			if (candidate.Id != current.Id) {
 				string currentPath = current.MainModule.FileName;
-				string candidatePath = candidate.MainModule.FileName;
+				string candidatePath;
+				// Another user's, an elevated or another bitness's process can't be read: not ours.
+				try { candidatePath = candidate.MainModule.FileName; }
+				catch (System.ComponentModel.Win32Exception) { continue; }
 				if (string.Compare(candidatePath, currentPath, StringComparison.InvariantCultureIgnoreCase) == 0)
 					other = candidate;
 			}

@@ -154,8 +154,8 @@ namespace Corecsharp_nwfview
 
         public override int countLines()
         {
-            // RowCount may include the grid's new-row placeholder when adding rows is allowed.
-            int rowCount = this.control.RowCount;
+            // The grid's new-row placeholder, there while adding rows is allowed, is no line.
+            int rowCount = this.control.RowCount - (this.control.NewRowIndex >= 0 ? 1 : 0);
             GC.KeepAlive(this);
             return rowCount;
         }

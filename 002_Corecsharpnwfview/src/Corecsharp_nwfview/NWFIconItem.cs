@@ -108,6 +108,7 @@ namespace Corecsharp_nwfview
             int height = GetSystemMetrics(12);
             int num2 = GetSystemMetrics(12);
             Bitmap bitmap2 = new Bitmap(image, num2, height);
+            image.Dispose();
             GC.KeepAlive(this);
             return bitmap2;
         }
