@@ -56,19 +56,19 @@ public class FulfillmentTests
     }
 
     [Theory]
-    [InlineData(true, "400 (Bad Request)")] // the stand-in rejects the missing fields
-    [InlineData(false, "Connection refused")] // nothing listens
-    public async Task FailedPostsReturnTheRetryMessageAndLogWhy(bool serverUp, string why)
+    [InlineData(true, "400 (Bad Request)", 1, "missing email")] // the stand-in rejects the missing fields and says why
+    [InlineData(false, "Connection refused", -1, "Please try to register again later.")] // nothing listens
+    public async Task FailedPostsLogWhyAndRegistrationGivesTheRejectionOrTheRetryMessage(bool serverUp, string why, int status, string message)
     {
         using (serverUp ? new FulfillmentStub(Port) : null)
         {
             int from = Log().Length;
             await FulFillment.SendEvent(new FulFillment.EventRequest { unique_id = "m1" });
             var rsp = await FulFillment.SendRegistration(Registration(""));
-            Assert.Equal(-1, rsp.statusCode);
-            Assert.Equal("Please try to register again later.", rsp.message);
+            Assert.Equal(status, rsp.statusCode);
+            Assert.Equal(message, rsp.message);
             string log = Log().Substring(from);
-            Assert.Equal(2, log.Split(new[] { "Exception Message: " }, StringSplitOptions.None).Length - 1);
+            Assert.Equal(serverUp ? 1 : 2, log.Split(new[] { "Exception Message: " }, StringSplitOptions.None).Length - 1);
             Assert.Contains(why, log);
         }
     }

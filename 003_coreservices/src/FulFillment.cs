@@ -97,6 +97,10 @@ namespace core_services
                 {
                     Log($"Exception Message: {e.Message}");
                 }
+                catch (System.Threading.Tasks.TaskCanceledException e)
+                {
+                    Log($"Exception Timeout? {e.Message}");
+                }
             }
             catch (System.IO.FileNotFoundException)
             {
@@ -129,15 +133,19 @@ namespace core_services
 
                     HttpResponseMessage response = await sharedClient.PostAsync("customers", new
                     StringContent(requestBody, Encoding.UTF8, "application/json"), cts.Token).ConfigureAwait(false);
-                    // Any non-2xx status throws here, so statusCode 1 below is never set; a server
-                    // rejection ends with the default -1 and the "try again later" message.
-                    response.EnsureSuccessStatusCode();
+                    // A 4xx status is the server's rejection: it goes on to statusCode 1 with the
+                    // server's message. Any other non-2xx status throws here and keeps the defaults.
+                    if ((int)response.StatusCode / 100 != 4)
+                        response.EnsureSuccessStatusCode();
                     string responseBody;
 
                     responseBody = await response.Content.ReadAsStringAsync();
                     Log($"responseBody: {responseBody}");
 
                     var ffrsp = JsonConvert.DeserializeObject<FFResponse>(responseBody);
+                    // An empty body gives no response: the defaults stand.
+                    if (ffrsp == null)
+                        return rrsp;
                     if (response.IsSuccessStatusCode == true)
                     {
                         rrsp.statusCode = 0;
@@ -146,13 +154,16 @@ namespace core_services
                     {
                         rrsp.statusCode = 1;
                     }
-                    // If the body deserializes to null, this line throws NullReferenceException,
-                    // which none of the catch blocks handle.
                     rrsp.message = ffrsp.message;
                     Log($"status code: {rrsp.statusCode}");
                 }
                 catch (HttpRequestException e)
                 {
+                    Log($"Exception Message: {e.Message}");
+                }
+                catch (JsonReaderException e)
+                {
+                    // A body that is not JSON keeps the defaults.
                     Log($"Exception Message: {e.Message}");
                 }
                 catch (System.Threading.Tasks.TaskCanceledException e)
