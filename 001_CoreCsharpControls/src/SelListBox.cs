@@ -657,6 +657,7 @@ namespace CoreCsharpControls
                     foreach (Control ctrl in blankSeparators)
                     {
                         listPanel.Controls.Remove(ctrl);
+                        ctrl.Dispose();
                     }
                     blankSeparators.Clear();
 
@@ -775,6 +776,7 @@ namespace CoreCsharpControls
                 foreach (Control ctrl in blankSeparators)
                 {
                     listPanel.Controls.Remove(ctrl);
+                    ctrl.Dispose();
                 }
                 blankSeparators.Clear();
                 int innerWidth = this.Width;
